@@ -221,23 +221,22 @@ int SetCustomerLogoMode(void) { PAD; P.mode = 2; return 0; }
 int SetAdminKeyToUnlockDevice(const char *k) { PAD; if (!k || !*k) return E(-3); P.admin = 1; return 0; }
 
 /* signature capture and images */
-static int rect(int l, int t, int w, int h)
+int SetSignatureRectangle(int l, int t, int w, int h)
 {
     PAD;
     if (l < 0 || t < 0 || w <= 0 || h <= 0 || l + w > SW(640, 440) || t + h > SW(440, 640)) return E(-3);
     P.r[0] = l; P.r[1] = t; P.r[2] = w; P.r[3] = h;
     return 0;
 }
-int SetSignatureRectangle(int l, int t, int w, int h) { return rect(l, t, w, h); }
 int SetSignatureRectangleWindow(int l, int t, int w, int h, void *win)
 {
-    int r = rect(l, t, w, h);
+    int r = SetSignatureRectangle(l, t, w, h);
     if (!r) P.win = win;
     return r;
 }
 int SetSignatureRectangleAndScrolling(int l, int t, int w, int h, int col, int row, int opt, int cor)
 {
-    int r = rect(l, t, w, h);
+    int r = SetSignatureRectangle(l, t, w, h);
     if (!r) { P.scroll[0] = col; P.scroll[1] = row; P.scroll[2] = opt; P.scroll[3] = cor; }
     return r;
 }

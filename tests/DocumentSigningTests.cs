@@ -37,8 +37,9 @@ namespace Sig.DeviceAPI.Wrapper.Tests
             Assert.Equal(0, Imports.SetSignCertToDefault());
             Assert.Equal(IntPtr.Zero, Imports.GetSignedDocumentHash());
             byte[] hash = SHA256.HashData("final"u8);
-            Assert.Equal(-5, Imports.SetFinalDocumentHash32(Pad.Native(hash), 1));
-            Assert.Equal(0, Imports.SetFinalDocumentHash32(Pad.Native(hash), 0));
+            IntPtr native = Pad.Native(hash);
+            Assert.Equal(-5, Imports.SetFinalDocumentHash32(native, 1));
+            Assert.Equal(0, Imports.SetFinalDocumentHash32(native, 0));
             Verify(hash, 0, "CN=Virtual signature pad VP000001");
             using RSA rsa = RSA.Create(2048);
             var request = new CertificateRequest("CN=Software signer", rsa, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
@@ -46,7 +47,7 @@ namespace Sig.DeviceAPI.Wrapper.Tests
             string p12 = Pad.File("sign.p12", cert.Export(X509ContentType.Pfx, "secret"));
             Assert.Equal(-3, Imports.SetSignCertFromPkcs12Path(p12, "wrong"));
             Assert.Equal(0, Imports.SetSignCertFromPkcs12Path(p12, "secret"));
-            Assert.Equal(0, Imports.SetFinalDocumentHash32(Pad.Native(hash), 1));
+            Assert.Equal(0, Imports.SetFinalDocumentHash32(native, 1));
             Verify(hash, 1, "CN=Software signer");
         }
 
