@@ -389,11 +389,8 @@ namespace Sig.DeviceAPI.Wrapper
         public extern static int SetSignFinishedIsEnabled(int enabled);
         [DllImport("SigDeviceAPI.WrapperNE.dll")]
         public extern static int GetSignFinishedIsEnabled();
-        /// <summary>
-        /// Despite the parameter name, the value is taken as a timeout in milliseconds.
-        /// </summary>
         [DllImport("SigDeviceAPI.WrapperNE.dll")]
-        public extern static int SetSignFinishedMillisecondsTimeout(int enabled);
+        public extern static int SetSignFinishedMillisecondsTimeout(int millisecondsTimeout);
         [DllImport("SigDeviceAPI.WrapperNE.dll")]
         public extern static int GetSignFinishedMillisecondsTimeout();
         [DllImport("SigDeviceAPI.WrapperNE.dll")]
