@@ -384,7 +384,7 @@ namespace Sig.DeviceAPI.Wrapper
         [DllImport("SigDeviceAPI.WrapperNE.dll")]
         public extern static int SetSignText([MarshalAs(UnmanagedType.LPUTF8Str)] string text, int fontSize);
         [DllImport("SigDeviceAPI.WrapperNE.dll")]
-        public extern static int SetAdminKeyToUnlockDevice([MarshalAs(UnmanagedType.LPUTF8Str)] string text);
+        public extern static int SetAdminKeyToUnlockDevice([MarshalAs(UnmanagedType.LPUTF8Str)] string adminKey);
         [DllImport("SigDeviceAPI.WrapperNE.dll")]
         public extern static int SetSignFinishedIsEnabled(int enabled);
         [DllImport("SigDeviceAPI.WrapperNE.dll")]
