@@ -90,8 +90,8 @@ namespace Sig.DeviceAPI.Wrapper
         public extern static IntPtr GetSignatureImageAsPng(int width, int height);
 
         /// <summary>
-        /// Octets points to unmanaged bytes that must stay valid until the call returns; the name
-        /// shows a 32-byte hash.
+        /// Octets points to unmanaged bytes that must stay valid until the call returns; they hold
+        /// a 32-byte hash.
         /// </summary>
         [DllImport("SigDeviceAPI.WrapperNE.dll")]
         public extern static int SetPreliminaryDocumentHash32(IntPtr octets);
